@@ -67,6 +67,7 @@ public class GameController : MonoBehaviour
         PlayAgain.onClick.AddListener(TaskOnClick);
         PauseB.onClick.AddListener(TaskOnClick2);
         ResetB.onClick.AddListener(TaskOnClickRESET);
+        Shop.GetComponent<Button>().onClick.AddListener(TaskOnClickShop);
         Puntaje = PlayerPrefs.GetInt("Puntaje", 0);
         DiamA = Puntaje;
         PauseB.interactable = false;
@@ -92,14 +93,15 @@ public class GameController : MonoBehaviour
 
         ShopC = PlayerPrefs.GetInt("ClickShop", 0);
 
-        // The portal is put at a fixed place for a first play or when coming from the shop;
-        // otherwise FixedUpdate places a random one through ClickPlayAgain3.
+        // The portal is put at a fixed place, with the first ball, for a first play or when
+        // coming from the shop; otherwise FixedUpdate places a random one through ClickPlayAgain3.
         if (Jugada1 == 1 || ShopC == 1)
         {
             RestringirPantalla = true;
 
             Vector3 PortalPos = new Vector3(0, -2.38f, -0.5f);
             Instantiate(PrefabPoral, PortalPos, Quaternion.identity);
+            BBG.CreateOneBall = true;
         }
     }
     public bool SumarNOADS;
@@ -344,6 +346,11 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetInt("ClickPlayAgain", 1);
         PlayerPrefs.SetInt("ClickPlayAgain2", 1);
         PlayerPrefs.SetInt("ClickPlayAgain3", 1);
+    }
+
+    void TaskOnClickShop()
+    {
+        SceneManager.LoadScene("Shop");
     }
 
     void TaskOnClickRESET()

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Portal lifecycle: after a one-second delay it grows in, pulses its centre and light, counts blue
-/// balls that enter and flags game over for a red one. DesparecerPortal shrinks it away.
+/// balls that enter (a diamond each) and flags game over for a red one. DesparecerPortal shrinks
+/// it away.
 /// </summary>
 public class PortalController : MonoBehaviour
 {
@@ -146,6 +147,8 @@ public class PortalController : MonoBehaviour
             }
             BolasDentro++;
             GC.BDC = GC.BDC + 1;
+            GC.Puntaje = GC.Puntaje + 1;
+            PlayerPrefs.SetInt("Puntaje", GC.Puntaje);
         }
         if(collision.tag == "RedBall")
         {
