@@ -38,7 +38,7 @@ public static class Consola
                     break;
                 case "click":
                     if (!Host.Click(w[1]))
-                        return $"no button {w[1]} shown to click\n";
+                        return $"no button {w[1]} shown and enabled to click\n";
                     break;
                 default:
                     return $"unknown command: {linea.Trim()}\n{Ayuda}\n";
