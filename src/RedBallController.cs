@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class RedBallController : MonoBehaviour
 {
-    AudioSource MySoure;
+    AudioSource MySource;
     public AudioClip Pong;
     public AudioClip ExplosionA;
     public float ExplosionTime;
@@ -22,7 +22,7 @@ public class RedBallController : MonoBehaviour
     Quaternion RotE;
     void Start()
     {
-        MySoure = GetComponent<AudioSource>();
+        MySource = GetComponent<AudioSource>();
         time1 = ExplosionTime;
         MyLight = GetComponent<Light>();
         MyPS = GetComponent<ParticleSystem>();
@@ -63,14 +63,14 @@ public class RedBallController : MonoBehaviour
             MyPS.Play();
             AnimO.SetActive(true);
             CancelInvoke("ReproPong");
-            MySoure.clip = ExplosionA;
-            MySoure.Play();
+            MySource.clip = ExplosionA;
+            MySource.Play();
             Explosion = true;
             GC.GAMEOVERRED = true;
-            MyRB2D.velocity = new Vector3(0, 0, 0);
+            MyRB2D.velocity = Vector2.zero;
             MyRB2D.gravityScale = 0;
             gameObject.transform.position = PosE;
-            gameObject.transform.rotation = new Quaternion(0, 0, 0, 1);
+            gameObject.transform.rotation = Quaternion.identity;
             MyRB2D.constraints = RigidbodyConstraints2D.FreezeRotation;
             return;
         }
@@ -79,7 +79,7 @@ public class RedBallController : MonoBehaviour
     }
     void ReproPong()
     {
-        MySoure.clip = Pong;
-        MySoure.Play();
+        MySource.clip = Pong;
+        MySource.Play();
     }
     }
