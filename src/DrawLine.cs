@@ -215,15 +215,15 @@ public class DrawLine : MonoBehaviour
                 {
                     TimeCounter += Time.deltaTime;
 
-                    Vector2 tempFigerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition); 
+                    Vector2 tempFingerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition); 
                     
                     // New points are added only when they lie more than 0.1 world units from the
                     // last one, which keeps stray jitter from being recorded. Count-1 > 0 needs
                     // the two seed points from CreateLineFunc.
-                    if (fingerPos.Count - 1 > 0 && Vector2.Distance(tempFigerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
+                    if (fingerPos.Count - 1 > 0 && Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
                     {
-                        UpdateLine(tempFigerPos);
-                        Particulas(tempFigerPos);
+                        UpdateLine(tempFingerPos);
+                        Particulas(tempFingerPos);
                         if(Aux1==false)
                         {
                             // The sound starts at once and then repeats every second while the

@@ -32,12 +32,12 @@ public class DrawLine2 : MonoBehaviour
 
         if(Input.GetMouseButton(0))
         {
-            Vector2 tempFigerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 tempFingerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // Before the first press fingerPos may hold no points, and indexing Count-1 would then
             // throw.
-            if(Vector2.Distance(tempFigerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
+            if(Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
             {
-                UpdateLine(tempFigerPos);
+                UpdateLine(tempFingerPos);
             }
         }
 
@@ -55,10 +55,10 @@ public class DrawLine2 : MonoBehaviour
             if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
             {
                 Touch touch2 = Input.GetTouch(0);
-                Vector2 tempFigerPos = Camera.main.ScreenToWorldPoint(touch2.position);
-                if (Vector2.Distance(tempFigerPos, fingerPos[fingerPos.Count - 1]) > 0.1f)
+                Vector2 tempFingerPos = Camera.main.ScreenToWorldPoint(touch2.position);
+                if (Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count - 1]) > 0.1f)
                 {
-                    UpdateLine(tempFigerPos);
+                    UpdateLine(tempFingerPos);
                 }
             }
         }

@@ -26,10 +26,10 @@ public class DrawLineMass : MonoBehaviour
 
         if(Input.GetMouseButton(0))
         {
-            Vector2 tempFigerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            if(Vector2.Distance(tempFigerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
+            Vector2 tempFingerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            if(Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
             {
-                UpdateLine(tempFigerPos);
+                UpdateLine(tempFingerPos);
             }
         }
 

@@ -139,7 +139,7 @@ public class ShopScript : MonoBehaviour
     /// A field initializer, so it captures AdmobScript.Instance when the component is constructed,
     /// not when Back is clicked.
     /// </summary>
-    AdmobScript AdmoS = AdmobScript.Instance;
+    AdmobScript AdmobS = AdmobScript.Instance;
     /// <summary>
     /// Selections are re-read every physics step and the highlights are moved to match. Values with
     /// no matching branch leave a highlight where it was.
@@ -186,7 +186,7 @@ public class ShopScript : MonoBehaviour
         // Balls sit in a 2x2 grid with columns at x -1.93 and 0.63, and rows at y -1.02 and -2.14.
         if (BallSelecction == 1)
         {
-            Seleccion2.transform.position = new Vector3(-1.93f, -1.02f, 00);
+            Seleccion2.transform.position = new Vector3(-1.93f, -1.02f, 0);
         }
         if (BallSelecction == 2)
         {
@@ -208,7 +208,7 @@ public class ShopScript : MonoBehaviour
     /// </summary>
     void TaskOnClick()
     {
-        AdmoS.ShowB();
+        AdmobS.ShowB();
         SceneManager.LoadScene("SampleScene");
         PlayerPrefs.SetInt("ClickPlayAgain", 0);
         PlayerPrefs.SetInt("ClickShop", 1);
