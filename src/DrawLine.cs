@@ -17,7 +17,7 @@ public class DrawLine : MonoBehaviour
 
     private AudioSource MyAudioS;
     public AudioClip LineaClip;
-    bool Aux1;
+    bool LineaSonando;
 
     public float TimeCounter;
     float TimeDraw = 0.5f;
@@ -224,12 +224,12 @@ public class DrawLine : MonoBehaviour
                     {
                         UpdateLine(tempFingerPos);
                         Particulas(tempFingerPos);
-                        if(Aux1==false)
+                        if(LineaSonando==false)
                         {
                             // The sound starts at once and then repeats every second while the
                             // stroke is still growing.
                             InvokeRepeating("ReproducirLineaSonido", 0, 1);
-                            Aux1 = true;
+                            LineaSonando = true;
                         }
                     }
                 }
@@ -238,7 +238,7 @@ public class DrawLine : MonoBehaviour
                     // Releasing the button or going past 0.5 s stops the repeating sound and
                     // rearms it for the next stroke.
                     CancelInvoke("ReproducirLineaSonido");
-                    Aux1 = false;
+                    LineaSonando = false;
                 }
             }
         }
