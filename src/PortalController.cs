@@ -52,7 +52,7 @@ public class PortalController : MonoBehaviour
             // scale 7 and light range 7.
             time2 += Time.deltaTime * 2;
             gameObject.transform.localScale = new Vector3(time2 * 7, time2 * 7, time2 * 7);
-            myLight.range = (time2 * 7);
+            myLight.range = time2 * 7;
             Ap = true;
             if(!ReproducirAp)
             {
@@ -80,7 +80,7 @@ public class PortalController : MonoBehaviour
             if(time3 < .15f)
             {
                 Dentro0.transform.localScale = new Vector3(time3 + .85f, time3 + .85f, time3 + .85f);
-                myLight.range = (((time3 + .85f) * 15f));
+                myLight.range = (time3 + .85f) * 15f;
             }
             if(time3 > .85f)
             {
@@ -88,10 +88,10 @@ public class PortalController : MonoBehaviour
                 if(time4 > .85f)
                 {
                     Dentro0.transform.localScale = new Vector3(time4 * 1, time4 * 1, time4 * 1);
-                    myLight.range = ((time3 * 7f));
+                    myLight.range = time3 * 7f;
                 }
             }
-            if(!(time4 < 1))
+            if(time4 >= 1)
             {
                 time4 = 0;
             }
