@@ -200,8 +200,8 @@ public class DrawLine : MonoBehaviour
 
                 // The counter goes up at the moment of the press, so for example the third press
                 // takes it from 2 to 3, and GameController reads any value over 2 as the start of
-                // the out-of-lines countdown.
-                if (Input.GetMouseButtonDown(0))
+                // the out-of-lines countdown. A fourth press in a round draws nothing.
+                if (Input.GetMouseButtonDown(0) && DrawCounter < 3)
                 {
                     CreateLineFunc();
                     TimeCounter = 0;
@@ -235,11 +235,17 @@ public class DrawLine : MonoBehaviour
                 }
                 else
                 {
-                    // Releasing the button or going past 0.5 s stops the repeating sound and
-                    // rearms it for the next stroke.
+                    // Releasing the button or going past 0.5 s ends the stroke, so a later hold
+                    // with no new press can't grow it, stops the repeating sound and rearms it
+                    // for the next stroke.
                     CancelInvoke("ReproducirLineaSonido");
                     LineaSonando = false;
+                    TimeCounter = TimeDraw;
                 }
+            }
+            else
+            {
+                CancelInvoke("ReproducirLineaSonido");
             }
         }
         else

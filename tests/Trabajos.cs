@@ -36,6 +36,11 @@ public class Trabajos : Juego
         Assert.Equal(2, GC.DL.DrawCounter);
         Assert.Equal("2", GC.DL.DrawCountrT.text);
         Assert.True(GC.DL.Linea1_C1.activeSelf && GC.DL.Linea2_C1.activeSelf && !GC.DL.Linea3_C1.activeSelf);
+        // A third stroke that ends in the closed corner stops its sound, and a fourth draws nothing.
+        Run("down 100 500", "move 150 500", "move 530 950", "up", "wait 2");
+        Assert.Equal(3, Veces("sound: LineaClip"));
+        Trazar(-1, 0, 1, 0);
+        Assert.Equal(3, Con("Linea").Length);
     }
 
     [Fact]
