@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Simpler drawing version with no line limit, time cap or screen areas; it reads mouse input and
-/// touches in FixedUpdate.
+/// touches in Update.
 /// </summary>
 public class DrawLine2 : MonoBehaviour
 {
@@ -20,22 +20,21 @@ public class DrawLine2 : MonoBehaviour
 
     
     /// <summary>
-    /// In FixedUpdate, button-down can be missed or seen twice, because it changes per rendered
-    /// frame rather than per physics step.
+    /// The mouse draws only while no finger is down, so a touch that the device also reports as a
+    /// mouse press makes one line and not two.
     /// </summary>
-    void FixedUpdate()
+    void Update()
     {
-        if(Input.GetMouseButtonDown(0))
+        if(Input.GetMouseButtonDown(0) && Input.touches.Length == 0)
         {
             CreateLineFunc();
         }
 
-        if(Input.GetMouseButton(0))
+        if(Input.GetMouseButton(0) && Input.touches.Length == 0)
         {
             Vector2 tempFingerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            // Before the first press fingerPos may hold no points, and indexing Count-1 would then
-            // throw.
-            if(Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
+            // A button or finger held since before the first press has no line to add to.
+            if(fingerPos.Count - 1 > 0 && Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
             {
                 UpdateLine(tempFingerPos);
             }
@@ -43,20 +42,18 @@ public class DrawLine2 : MonoBehaviour
 
 
 
-        // Every touch that is still active adds points from touch 0, so with several fingers down
-        // the same position may be checked more than once in a step.
+        // Every touch that is still active adds its own position to the current line.
         foreach(Touch touch in Input.touches)
         {
             if(touch.phase == TouchPhase.Began && touch.phase != TouchPhase.Canceled)
             {
-                CreateLineFunc2();
+                CreateLineFunc2(touch);
             }
 
             if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
             {
-                Touch touch2 = Input.GetTouch(0);
-                Vector2 tempFingerPos = Camera.main.ScreenToWorldPoint(touch2.position);
-                if (Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count - 1]) > 0.1f)
+                Vector2 tempFingerPos = Camera.main.ScreenToWorldPoint(touch.position);
+                if (fingerPos.Count - 1 > 0 && Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count - 1]) > 0.1f)
                 {
                     UpdateLine(tempFingerPos);
                 }
@@ -78,11 +75,8 @@ public class DrawLine2 : MonoBehaviour
         edgeCollider.points = fingerPos.ToArray();
     }
 
-    void CreateLineFunc2()
+    void CreateLineFunc2(Touch touch)
     {
-
-        Touch touch = Input.GetTouch(0);
-
         currentline = Instantiate(LinePrefab, Vector3.zero, Quaternion.identity);
         lineRender = currentline.GetComponent<LineRenderer>();
         edgeCollider = currentline.GetComponent<EdgeCollider2D>();

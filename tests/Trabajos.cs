@@ -234,6 +234,8 @@ public class Trabajos : Juego
     public void DrawLine2_DrawsWithTheMouseAndWithAFinger()
     {
         Abrir("DrawLine2");
+        // A finger held since before the first press draws nothing.
+        Run("touch moved 100 300", "touch ended 100 300");
         Run("down 100 500", "move 150 500", "move 200 500", "up");
         Run("touch began 100 300", "touch moved 150 300", "touch ended 150 300");
         var lineas = Con("Linea").Select(l => l.GetComponent<EdgeCollider2D>().points.Length).ToArray();
