@@ -27,7 +27,8 @@ public class DrawLineMass : MonoBehaviour
         if(Input.GetMouseButton(0))
         {
             Vector2 tempFingerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            if(Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
+            // A button held since before the first press has no line to add to.
+            if(fingerPos.Count - 1 > 0 && Vector2.Distance(tempFingerPos, fingerPos[fingerPos.Count -1]) > 0.1f)
             {
                 UpdateLine(tempFingerPos);
             }
