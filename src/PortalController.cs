@@ -91,9 +91,11 @@ public class PortalController : MonoBehaviour
                     myLight.range = time3 * 7f;
                 }
             }
-            if(time4 >= 1)
+            // During the grow half time4 is set back to 1, ready for the next shrink from 1.0 to
+            // 0.85.
+            if(time3 < .15f)
             {
-                time4 = 0;
+                time4 = 1;
             }
             if (ActivarPart)
             {
